@@ -10,7 +10,7 @@ namespace GALREVAN.PortalApisIntegrations.Common
         /// Retries only on 204, 500 or 502. Any other status, or a failure with no response, is
         /// rethrown at once.
         /// </summary>
-        static bool IsWorthRetrying(FlurlHttpException ex) => ex.Call.Response.StatusCode switch
+        static bool IsWorthRetrying(FlurlHttpException ex) => ex.Call.Response?.StatusCode switch
         {
             (int)HttpStatusCode.NoContent or (int)HttpStatusCode.InternalServerError or (int)HttpStatusCode.BadGateway => true,
             _ => false,
