@@ -22,21 +22,22 @@ public class CommonTests
         Assert.Equal("{\"tenantId\":7}", new Connector().Serialize(new { TenantId = 7 }));
     }
 
+    static readonly Func<Task<string>> Get = () => "http://api.test/x".GetStringAsync();
+
     [Fact]
     public async Task FlurlRetry_RetriesOnceOnlyOnListedStatuses()
     {
         using (var test = new HttpTest())
         {
             test.RespondWith("down", 500).RespondWith("ok", 200);
-            Assert.Equal("ok", await FlurlRetry.ExecuteAsync(() => "http://api.test/x".GetStringAsync()));
+            Assert.Equal("ok", await FlurlRetry.ExecuteAsync(Get));
             test.ShouldHaveMadeACall().Times(2);
         }
 
         using (var test = new HttpTest())
         {
             test.RespondWith("", 502).RespondWith("", 502);
-            Func<Task<string>> action = () => "http://api.test/x".GetStringAsync();
-            var ex = await Assert.ThrowsAsync<FlurlHttpException>(() => action.ExecuteAsyncWithRetryAsync());
+            var ex = await Assert.ThrowsAsync<FlurlHttpException>(() => Get.ExecuteAsyncWithRetryAsync());
             Assert.Equal(502, ex.StatusCode);
             test.ShouldHaveMadeACall().Times(2);
         }
@@ -44,14 +45,14 @@ public class CommonTests
         using (var test = new HttpTest())
         {
             test.RespondWith("", 404);
-            await Assert.ThrowsAsync<FlurlHttpException>(() => FlurlRetry.ExecuteAsync(() => "http://api.test/x".GetStringAsync()));
+            await Assert.ThrowsAsync<FlurlHttpException>(() => FlurlRetry.ExecuteAsync(Get));
             test.ShouldHaveMadeACall().Times(1);
         }
 
         using (var test = new HttpTest())
         {
             test.SimulateTimeout();
-            await Assert.ThrowsAnyAsync<FlurlHttpException>(() => FlurlRetry.ExecuteAsync(() => "http://api.test/x".GetStringAsync()));
+            await Assert.ThrowsAnyAsync<FlurlHttpException>(() => FlurlRetry.ExecuteAsync(Get));
             test.ShouldHaveMadeACall().Times(1);
         }
     }
